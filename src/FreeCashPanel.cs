@@ -284,7 +284,6 @@ public class FreeCashPanel : MonoBehaviour {
     void GiveReward()
     {
         Constants.SetTotalCash(100);
-        Constants.SetTotalCash(100);
         Panels[2].TitleMsg.text = "Congratulations you have got 100 golds.";
     }
     #endregion

@@ -3,12 +3,12 @@ using System.Collections;
 using System.Xml;
 
 public class LoadXML : MonoBehaviour {
+    public string url = "https://ads-config.example/AdsData.xml";
     // Use this for initialization
     IEnumerator Start()
     {
         // Fetched on every start; on any error the values stored earlier in PlayerPrefs are left
         // as they were.
-        string url = "https://ads-config.example/AdsData.xml";
     WWW www = new WWW(url);
         yield return www;
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VehicleCamera : MonoBehaviour {
+
+	public bool isEndingPoint;
+}
