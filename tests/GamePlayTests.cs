@@ -102,6 +102,9 @@ public class GamePlayTests : GameTest
         var popUp = Object.FindObjectOfType<GenericPopUp>();
         Assert.Same(s.canvas.transform, popUp.transform.parent);
         Assert.True(popUp.backBtn.activeSelf && Time.timeScale == 0);
+        popUp.ButtonCLicked();
+        Host.Frame();
+        Assert.True(popUp != null && Time.timeScale == 0);
         Heyzap.HZIncentivizedAd.Fetch();
         Heyzap.HZVideoAd.Fetch();
         popUp.ButtonCLicked();
