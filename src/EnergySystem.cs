@@ -8,11 +8,6 @@ public class EnergySystem : MonoBehaviour {
 
 	public Text energy_txt;
 
-	void Start ()
-	{
-		UpdateEnergy(0);
-	}
-
 	public void UpdateEnergy(float amount)
 	{
 		PlayerPrefs.SetFloat("Energy", Mathf.Min(PlayerPrefs.GetFloat("Energy") + amount, 10));
