@@ -4,7 +4,6 @@ public class BaseUI : MonoBehaviour {
 
 	public void Home()
 	{
-		Time.timeScale = 1;
 		Application.LoadLevel("MainMenu");
 	}
 }

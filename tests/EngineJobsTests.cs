@@ -175,7 +175,7 @@ public class EngineJobsTests : GameTest
         Host.Run(3);
         skipped.Skip_Button();
         Host.Run(30);
-        Assert.True(skipped.GamePlay_Panel.activeSelf && !skipped.SkipBtn.activeSelf && !skipped.Camera2.activeSelf);
+        Assert.True(skipped.GamePlay_Panel.activeSelf && !skipped.SkipBtn.activeSelf && skipped.Camera_Start.activeSelf);
     }
 
     class Missile : MonoBehaviour

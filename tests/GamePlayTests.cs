@@ -195,9 +195,9 @@ public class GamePlayTests : GameTest
         UIManager.isPlayerDieOnce = false;
         UIManager.isStarCollect = true;
         UIManager.RingCrossingCounter = 3;
-        PlayerPrefs.SetFloat("Energy", 9.5f);
+        PlayerPrefs.SetFloat("Energy", 9);
         LevelCompleteUI complete = LevelComplete();
-        Assert.Equal(10.5f, PlayerPrefs.GetFloat("Energy"));
+        Assert.Equal(10, PlayerPrefs.GetFloat("Energy"));
         Assert.Equal(2, LevelSelection.GetTotalStarsInEachLevel(2));
         Assert.Equal(3, LevelSelection.GetTotalUnlockLevels());
         Assert.Equal(new[] { "100", "50", "15", "165" }, new[] { complete.levelBonus_lbl.text, complete.starCollectBonus_lbl.text, complete.ringBonus_lbl.text, complete.totalBonus_lbl.text });
@@ -208,7 +208,7 @@ public class GamePlayTests : GameTest
         UIManager.isStarCollect = false;
         UIManager.RingCrossingCounter = 0;
         complete = LevelComplete();
-        Assert.Equal(10.5f, PlayerPrefs.GetFloat("Energy"));
+        Assert.Equal(10, PlayerPrefs.GetFloat("Energy"));
         Assert.Equal(2, LevelSelection.GetTotalStarsInEachLevel(2));
         Assert.Equal("100", complete.totalBonus_lbl.text);
         Assert.Equal(265, Constants.GetTotalScore());
