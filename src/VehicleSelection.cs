@@ -14,10 +14,21 @@ public class VehicleSelection : MonoBehaviour {
 	public int[] colorPrices;
 
 	/// <summary>
-	/// The shop's buy button: true buys the vehicle, false the colour.
+	/// The shop's buy button: true buys the vehicle, false the colour. One already owned (vehicle 0 and
+	/// colour 0 are free) is selected without charging.
 	/// </summary>
 	public void BuyPressed(bool isVehicle)
 	{
+		if(isVehicle && (activeVehicle == 0 || PlayerPrefs.GetInt("VehicleOwned" + activeVehicle) == 1))
+		{
+			PlayerPrefs.SetInt("SelectedVehicle", activeVehicle);
+			return;
+		}
+		if(!isVehicle && (activeColor == 0 || PlayerPrefs.GetInt("Vehicle" + activeVehicle + "ColorOwned" + activeColor) == 1))
+		{
+			PlayerPrefs.SetInt("SelectedVehicleColor", activeColor);
+			return;
+		}
 		int price = isVehicle ? vehiclePrices[activeVehicle] : colorPrices[activeColor];
 		purchasingPopUp.PurchasingType = isVehicle;
 		purchasingPopUp.isPurchase = Constants.GetTotalCash() >= price;

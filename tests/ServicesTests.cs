@@ -39,6 +39,12 @@ public class ServicesTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("SelectedVehicle"));
         Assert.Equal(1, PlayerPrefs.GetInt("VehicleOwned1"));
         Assert.False(popUp.gameObject.activeSelf);
+        shop.activeVehicle = 0;
+        shop.BuyPressed(true);
+        Assert.Equal(0, PlayerPrefs.GetInt("SelectedVehicle"));
+        shop.activeVehicle = 1;
+        shop.BuyPressed(true);
+        Assert.True(Constants.GetTotalCash() == 50 && PlayerPrefs.GetInt("SelectedVehicle") == 1 && !popUp.gameObject.activeSelf);
 
         shop.activeColor = 2;
         shop.BuyPressed(false);
