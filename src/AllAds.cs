@@ -55,6 +55,8 @@ public class AllAds : MonoBehaviour
     {
         if (IntegrationManager.Instance.HeyzappID != string.Empty)
         {
+            HeyzapAds.Start(IntegrationManager.Instance.HeyzappID, HeyzapAds.FLAG_NO_OPTIONS);
+            HeyzappFetch();
         }
     }
 
@@ -127,6 +129,7 @@ public class AllAds : MonoBehaviour
         }
         else if (adname == "Heyzapp")
         {
+            HZInterstitialAd.Show();
         }
     }
 

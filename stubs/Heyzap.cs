@@ -1,7 +1,15 @@
-// Stand-in for the Heyzap ad plug-in: an ad is available once fetched; how the viewer closed a shown
-// rewarded ad is told by the host or a test through Close.
+// Stand-in for the Heyzap ad plug-in: once started with a publisher ID, an ad is available when fetched;
+// how the viewer closed a shown rewarded ad is told by the host or a test through Close.
 namespace Heyzap
 {
+    public static class HeyzapAds
+    {
+        public const int FLAG_NO_OPTIONS = 0;
+        internal static bool started;
+
+        public static void Start(string publisherId, int options) { started |= !string.IsNullOrEmpty(publisherId); }
+    }
+
     public static class HZIncentivizedAd
     {
         public delegate void AdDisplayListener(string state, string tag);
@@ -9,7 +17,7 @@ namespace Heyzap
         static bool fetched, shown;
         static AdDisplayListener listener;
 
-        public static void Fetch() { fetched = true; }
+        public static void Fetch() { fetched |= HeyzapAds.started; }
         public static void fetch() { Fetch(); }
         public static bool isAvailable() { return fetched; }
 
@@ -31,7 +39,7 @@ namespace Heyzap
 
         internal static void Clear()
         {
-            fetched = shown = false;
+            fetched = shown = HeyzapAds.started = false;
             listener = null;
             HZVideoAd.fetched = false;
             HZVideoAd.shown = HZInterstitialAd.shown = 0;
@@ -42,7 +50,7 @@ namespace Heyzap
     {
         internal static bool fetched;
         public static int shown;
-        public static void Fetch() { fetched = true; }
+        public static void Fetch() { fetched |= HeyzapAds.started; }
 
         public static void Show()
         {

@@ -105,8 +105,8 @@ public class GamePlayTests : GameTest
         popUp.ButtonCLicked();
         Host.Frame();
         Assert.True(popUp != null && Time.timeScale == 0);
-        Heyzap.HZIncentivizedAd.Fetch();
-        Heyzap.HZVideoAd.Fetch();
+        PlayerPrefs.SetString("Heyzap", "id");
+        AllAds.instance.StartHeyzApp();
         popUp.ButtonCLicked();
         Host.Frame();
         Assert.True(popUp == null && Time.timeScale == 1 && !s.ui.crashedImg.activeSelf && Heyzap.HZVideoAd.shown == 1);

@@ -107,6 +107,9 @@ public class ServicesTests : GameTest
     [Fact]
     public void J20_Ads()
     {
+        Add<IntegrationManager>().gameObject.AddComponent<AllAds>();
+        Host.Frame();
+        Assert.False(HZIncentivizedAd.isAvailable());
         foreach (string key in new[] { "AdmobBannerID", "AdmobInterstitials", "Heyzap", "Unity" }) PlayerPrefs.SetString(key, key + "-id");
         var services = Add<IntegrationManager>("Services");
         services.status_txt = Add<Text>();
@@ -117,6 +120,7 @@ public class ServicesTests : GameTest
         var energy = Add<EnergySystem>();
         energy.energy_txt = Add<Text>();
         Host.Frame();
+        Assert.True(HZIncentivizedAd.isAvailable());
         AndroidAdMobController admob = AndroidAdMobController.Instance;
         Assert.Equal("AdmobBannerID-id", admob.bannerId);
         Assert.Equal("AdmobInterstitials-id", admob.interstitialUnitId);
@@ -131,9 +135,9 @@ public class ServicesTests : GameTest
         Assert.Equal(2, admob.interstitialsShown);
         ads.ShowStaticAd("Unity");
         Assert.Equal(1, Advertisement.shown);
-        ads.HeyzappFetch();
         ads.ShowVideoAds("Heyzapp");
-        Assert.Equal(1, HZVideoAd.shown);
+        ads.ShowStaticAd("Heyzapp");
+        Assert.True(HZVideoAd.shown == 1 && HZInterstitialAd.shown == 1);
 
         ads.IncentivizedHeyApp("GetEnergy");
         HZIncentivizedAd.Close(true);
