@@ -115,7 +115,8 @@ public class GamePlayScene
         level.TaskList = new[] { task };
         ring = Trigger(Go("YellowRing_Paint", task, true, new Vector3(0, 0, 20)), 1.5f);
         greenRing = Trigger(Go("GreenRing", levelObject, true, new Vector3(0, 0, 8)), 1, "GreenPointer");
-        star = Trigger(Go("Star", Go("StarHolder", levelObject, true, new Vector3(0, 0, 14))), 1, "Star");
+        GameObject starHolder = Go("StarHolder", levelObject, true, new Vector3(0, 0, 14));
+        star = Trigger(Go("Star", starHolder, true, starHolder.transform.position), 1, "Star");
         level.firstPoint = Go("FirstPoint", levelObject, true, new Vector3(0, 0, 20));
         level.lastPoint = Go("LastPoint", levelObject, true, new Vector3(25, 0, 20));
         level.playerStartingPosition = Go("PlayerStart", levelObject);

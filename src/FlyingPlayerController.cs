@@ -31,9 +31,14 @@ public class FlyingPlayerController : MonoBehaviour {
 		joyStick.SetActive(enable);
 	}
 
+	/// <summary>
+	/// The pickup takes the player over: it stands at the level's firstPoint, with the joystick off until
+	/// the cutscene gives it back.
+	/// </summary>
 	public void ForFirstPoint()
 	{
 		transform.position = levelManager.currlevel.firstPoint.transform.position;
+		joyStick.SetActive(false);
 	}
 
 	public void ChangePlayerToCarrying()

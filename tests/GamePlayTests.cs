@@ -43,17 +43,18 @@ public class GamePlayTests : GameTest
     public void J12_RescueMissionPlay()
     {
         GamePlayScene s = PlayLevelOne();
+        s.ring.transform.position = new Vector3(1, 0, 20);
         CrossPlatformInputManager.SetAxis("Vertical", 1);
         Host.Run(1.3f);
         Assert.True(s.greenRing == null && UIManager.RingCrossingCounter == 1 && s.sound.greenRingSound.isPlaying);
         Assert.True(s.star == null && UIController.LevelStar == 1 && UIManager.isStarCollect && s.sound.starsSound.isPlaying);
         Assert.NotNull(GameObject.Find("StarParticles(Clone)"));
-        Assert.Equal(Quaternion.LookRotation(Vector3.forward), s.playerController.arrowPointer.transform.rotation);
+        Assert.Equal(Quaternion.LookRotation(s.ring.transform.position - s.player.transform.position), s.playerController.arrowPointer.transform.rotation);
         for (int i = 0; i < 30 && !s.ui.taskTimer.activeSelf; i++) Host.Frame();
         Assert.True(s.ui.taskTimer.activeSelf);
+        Host.Run(1.1f);
         Assert.Equal(s.level.firstPoint.transform.position, s.player.transform.position);
         CrossPlatformInputManager.SetAxis("Vertical", 0);
-        Host.Run(1.1f);
         Assert.True(s.level.Camera_IstPoint.activeSelf && s.level.Soldier_IN.activeSelf && !s.gamePlayCamera.activeSelf);
         Assert.True(s.fader.FaderImage.color.a > 0);
         Host.Run(0.5f);
