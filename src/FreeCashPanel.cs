@@ -192,6 +192,7 @@ public class FreeCashPanel : MonoBehaviour {
                         PlayerPrefs.SetString("LastGameTime", System.DateTime.Now.ToBinary().ToString());
                         PlayerPrefs.SetFloat("RewardTimer", rewardTime);
                     }
+                    Chartboost.didCompleteRewardedVideo -= didCompleteRewardedVideo;
                     Destroy(gameObject);
                 }
             }
@@ -226,6 +227,7 @@ public class FreeCashPanel : MonoBehaviour {
                 ShowVideoAd();
                 break;
             case videos.HeyzappRewardVideo:
+                AllAds.instance.IncentivizedHeyApp(RewardType.ToString());
                 break;
             default:
                 break;

@@ -97,11 +97,26 @@ public class ServicesTests : GameTest
 
         panel.ShowVideoAd();
         Assert.Equal("Sorry video is not available.", panel.Panels[2].TitleMsg.text);
+        panel.ShowVideoAd();
+        ChartboostSDK.Chartboost.CompleteRewardedVideo(100);
+        Assert.Equal(200, Constants.GetTotalCash());
         Advertisement.Initialize("game");
         panel.ShowVideoAd();
         Advertisement.Close(ShowResult.Finished);
-        Assert.Equal(200, Constants.GetTotalCash());
+        Assert.Equal(300, Constants.GetTotalCash());
         Assert.Equal("Congratulations you have got 100 golds.", panel.Panels[2].TitleMsg.text);
+
+        PlayerPrefs.SetString("Heyzap", "id");
+        var services = Add<IntegrationManager>();
+        services.status_txt = Add<Text>();
+        services.GenericPopUp = PopUpPrefab();
+        services.gameObject.AddComponent<AllAds>();
+        Go("Canvas");
+        Host.Frame();
+        panel.VideoType = FreeCashPanel.videos.HeyzappRewardVideo;
+        panel.VideoRewards();
+        HZIncentivizedAd.Close(true);
+        Assert.Equal(400, Constants.GetTotalCash());
     }
 
     [Fact]
