@@ -70,6 +70,17 @@ public class ServicesTests : GameTest
         return panel;
     }
 
+    // IntegrationManager with AllAds, the popup prefab and the "Canvas" that rewards open on.
+    static IntegrationManager AdServices()
+    {
+        var services = Add<IntegrationManager>("Services");
+        services.status_txt = Add<Text>();
+        services.GenericPopUp = PopUpPrefab();
+        services.gameObject.AddComponent<AllAds>();
+        Go("Canvas");
+        return services;
+    }
+
     [Fact]
     public void J19_FreeCashPanel()
     {
@@ -107,11 +118,7 @@ public class ServicesTests : GameTest
         Assert.Equal("Congratulations you have got 100 golds.", panel.Panels[2].TitleMsg.text);
 
         PlayerPrefs.SetString("Heyzap", "id");
-        var services = Add<IntegrationManager>();
-        services.status_txt = Add<Text>();
-        services.GenericPopUp = PopUpPrefab();
-        services.gameObject.AddComponent<AllAds>();
-        Go("Canvas");
+        AdServices();
         Host.Frame();
         panel.VideoType = FreeCashPanel.videos.HeyzappRewardVideo;
         panel.VideoRewards();
@@ -126,11 +133,9 @@ public class ServicesTests : GameTest
         Host.Frame();
         Assert.False(HZIncentivizedAd.isAvailable());
         foreach (string key in new[] { "AdmobBannerID", "AdmobInterstitials", "Heyzap", "Unity" }) PlayerPrefs.SetString(key, key + "-id");
-        var services = Add<IntegrationManager>("Services");
-        services.status_txt = Add<Text>();
-        services.GenericPopUp = PopUpPrefab();
-        AllAds ads = services.gameObject.AddComponent<AllAds>();
-        GameObject canvas = Go("Canvas");
+        IntegrationManager services = AdServices();
+        AllAds ads = services.GetComponent<AllAds>();
+        GameObject canvas = GameObject.Find("Canvas");
         var shop = Add<VehicleSelection>();
         var energy = Add<EnergySystem>();
         energy.energy_txt = Add<Text>();
