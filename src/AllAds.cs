@@ -15,24 +15,25 @@ public class AllAds : MonoBehaviour
 
     void Start()
     {
-        // Set before the duplicate check below, so a copy that is then destroyed still overwrites
-        // instance and starts every ad service first.
-        instance = this;
-        StartAdmobNew();
-        StartHeyzApp();
-
-        StartAnalytics();
-        StartUnityAds();
-
         // ObjCreated is static and survives scene loads. The first copy is kept across scenes and
-        // any later copy destroys itself.
+        // any later copy destroys itself before it touches instance or starts an ad service.
         if (!ObjCreated)
         {
             DontDestroyOnLoad(gameObject);
             ObjCreated = true;
         }
         else
+        {
             Destroy(gameObject);
+            return;
+        }
+
+        instance = this;
+        StartAdmobNew();
+        StartHeyzApp();
+
+        StartAnalytics();
+        StartUnityAds();
     }
 
     public void StartAdmobNew()

@@ -79,8 +79,8 @@ public class FreeCashPanel : MonoBehaviour {
             }
         }
 
-        // Only written when missing; while the countdown runs it is refreshed when MainPanel
-        // closes.
+        // Only written when missing; it is refreshed when the reward is collected and, while the
+        // countdown runs, when MainPanel closes.
         if (!PlayerPrefs.HasKey("LastGameTime"))
         {
             PlayerPrefs.SetString("LastGameTime", System.DateTime.Now.ToBinary().ToString());
@@ -315,6 +315,7 @@ public class FreeCashPanel : MonoBehaviour {
             }
             canCollectReward = false;
             PlayerPrefs.SetFloat("RewardTimer", TimeInSecondsToRewardAfter);
+            PlayerPrefs.SetString("LastGameTime", System.DateTime.Now.ToBinary().ToString());
             // Reading the value back keeps the in-memory countdown equal to the saved one.
             rewardTime = PlayerPrefs.GetFloat("RewardTimer");
             OpenPanel("TimerRewardPanel_No_Timer");

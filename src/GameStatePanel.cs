@@ -70,9 +70,9 @@ public class GameStatePanel : MonoBehaviour {
 
 	public void showRewardPOP()
 	{
-		// Random.Range with int arguments excludes the upper bound, so with 4 sprites luckyNo is 1
-		// to 3 and the last sprite is never shown.
-		luckyNo = Random.Range(1, ref_inventorySprites.Length);
+		// Random.Range with int arguments excludes the upper bound, so luckyNo runs from 1 to the
+		// number of sprites.
+		luckyNo = Random.Range(1, ref_inventorySprites.Length + 1);
 		Debug.Log("HELLO " + luckyNo);
 		// Only luckyNo values 1 to 3 award gold; any higher value shows a sprite but leaves the
 		// message and cash unchanged.

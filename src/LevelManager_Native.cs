@@ -59,19 +59,19 @@ public class LevelManager_Native : MonoBehaviour {
     public LevelBasedPopUp[] LevelPopUpDeail;
     public PopUpGrahics popupgraphics;
 
-    protected static LevelManager _instance;
+    protected static LevelManager_Native _instance;
     /// <summary>
     /// Static, so it stays set for the whole process; any later instance with this script destroys
     /// itself even if the first one is gone.
     /// </summary>
     private static bool ObjCreated = false;
-    public static LevelManager Instance
+    public static LevelManager_Native Instance
     {
         get
         {
             if (_instance == null)
             {
-                _instance = FindObjectOfType(typeof(LevelManager)) as LevelManager;
+                _instance = FindObjectOfType(typeof(LevelManager_Native)) as LevelManager_Native;
             }
             return _instance;
         }

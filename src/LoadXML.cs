@@ -30,6 +30,7 @@ public class LoadXML : MonoBehaviour {
         {
             Debug.Log("ERROR: " + www.error);
         }
+        www.Dispose();
     }
 
 

@@ -30,6 +30,10 @@ public class PlayServiceStartup : MonoBehaviour {
 
     }
 
+    void OnDestroy() {
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionLogin;
+    }
+
     void ActionLogin(GooglePlayConnectionResult result) {
 
         // Only the first successful account is stored; later sign-ins never replace it.

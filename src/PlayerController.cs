@@ -207,9 +207,10 @@ public class PlayerController : MonoBehaviour {
 		{ 
 			progressbarparent.SetActive (false);
 			progressbarchild.fillAmount =0;
-			// CancelInvoke without a name cancels every pending Invoke on this component,
-			// including any queued fades.
-			CancelInvoke();
+			// CancelInvoke without a name cancels every pending Invoke on this component, so it
+			// runs only before the pickup has started; once it has, leaving the ring keeps it.
+			if(!onlyOnce)
+				CancelInvoke();
 		}
 
 		if(coll.gameObject.CompareTag("MiniGameIndicator"))

@@ -330,7 +330,7 @@ public class EngineJobsTests : GameTest
         panel.ref_HandPointing = Go("Hand", null, false);
         panel.ref_Locker = Add<Image>();
         panel.ref_inventory = Add<Image>();
-        panel.ref_inventorySprites = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+        panel.ref_inventorySprites = new[] { new Sprite(), new Sprite(), new Sprite() };
         Host.Frame();
         Assert.Equal("on Level: 2", panel.ref_BonusText.text);
         Assert.True(panel.ref_Bonus_btn.interactable && panel.ref_HandPointing.activeSelf && !panel.ref_Locker.enabled);

@@ -44,6 +44,7 @@ public class GamePlayTests : GameTest
     {
         GamePlayScene s = PlayLevelOne();
         s.ring.transform.position = new Vector3(1, 0, 20);
+        s.level.firstPoint.transform.position = new Vector3(4, 0, 20);
         CrossPlatformInputManager.SetAxis("Vertical", 1);
         Host.Run(1.3f);
         Assert.True(s.greenRing == null && UIManager.RingCrossingCounter == 1 && s.sound.greenRingSound.isPlaying);

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,8 +10,15 @@ using static GamePlayScene;
 // Each test starts from an empty scene, clean PlayerPrefs and time at 0.
 public abstract class GameTest : IDisposable
 {
-    protected GameTest() { Host.Reset(); }
+    protected GameTest() { Launch(); }
     public void Dispose() { Host.Reset(); }
+
+    // A new launch of the game, in which AllAds' static copy flag starts unset again.
+    protected static void Launch()
+    {
+        Host.Reset();
+        typeof(AllAds).GetField("ObjCreated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+    }
 
     protected static ScreenFaderSB Fader()
     {

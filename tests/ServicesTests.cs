@@ -124,6 +124,10 @@ public class ServicesTests : GameTest
         panel.VideoRewards();
         HZIncentivizedAd.Close(true);
         Assert.Equal(400, Constants.GetTotalCash());
+
+        PlayerPrefs.SetString("LastGameTime", DateTime.Now.AddHours(-1).ToBinary().ToString());
+        CashPanel().CollectTimerReward();
+        Assert.StartsWith("Collect In:\n00h 29m 5", CashPanel().FreeCashTimeTxt.text);
     }
 
     [Fact]
@@ -132,6 +136,7 @@ public class ServicesTests : GameTest
         Add<IntegrationManager>().gameObject.AddComponent<AllAds>();
         Host.Frame();
         Assert.False(HZIncentivizedAd.isAvailable());
+        Launch();
         foreach (string key in new[] { "AdmobBannerID", "AdmobInterstitials", "Heyzap", "Unity" }) PlayerPrefs.SetString(key, key + "-id");
         IntegrationManager services = AdServices();
         AllAds ads = services.GetComponent<AllAds>();
@@ -141,6 +146,9 @@ public class ServicesTests : GameTest
         energy.energy_txt = Add<Text>();
         Host.Frame();
         Assert.True(HZIncentivizedAd.isAvailable());
+        Add<AllAds>();
+        Host.Frame();
+        Assert.Same(ads, AllAds.instance);
         AndroidAdMobController admob = AndroidAdMobController.Instance;
         Assert.Equal("AdmobBannerID-id", admob.bannerId);
         Assert.Equal("AdmobInterstitials-id", admob.interstitialUnitId);

@@ -70,7 +70,7 @@ namespace UnityEngine
     }
 
     // A real HTTP GET in the background.
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly Task<string> task;
@@ -78,6 +78,8 @@ namespace UnityEngine
         public bool isDone { get { return task.IsCompleted; } }
         public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
         public string data { get { return task.Result; } }
+        // The shared client holds the connections; a finished request has nothing more to free.
+        public void Dispose() { }
     }
 
     public class Collider : Behaviour
