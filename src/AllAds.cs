@@ -244,7 +244,7 @@ public class AllAds : MonoBehaviour
     void ShowReward(string rewardType)
     {
         // If the popup cannot be created, no reward is given.
-        GameObject temp = Instantiate(IntegrationManager.Instance.GenericPopUp) as GameObject;
+        GameObject temp = Instantiate(IntegrationManager.Instance.GenericPopUp);
         if (temp == null)
             return;
 

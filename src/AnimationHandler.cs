@@ -8,7 +8,7 @@ public class AnimationHandler : MonoBehaviour
     {
 
         // Sound plays each time this object is enabled, only if a SoundController exists.
-        soundController = FindObjectOfType(typeof(SoundController)) as SoundController;
+        soundController = FindObjectOfType<SoundController>();
         if (soundController != null)
         {
             soundController.PlayAnimationSound();

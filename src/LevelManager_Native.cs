@@ -71,7 +71,7 @@ public class LevelManager_Native : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = FindObjectOfType(typeof(LevelManager_Native)) as LevelManager_Native;
+                _instance = FindObjectOfType<LevelManager_Native>();
             }
             return _instance;
         }

@@ -139,7 +139,7 @@ public class Task_1: MonoBehaviour {
     void Wait12()
     {
         ScreenFaderSB.SF_Instance.FadeOut();
-        (UnityEngine.GameObject.Find("Camera").gameObject.GetComponent<AudioSource>() as AudioSource).enabled = true;
+        GameObject.Find("Camera").GetComponent<AudioSource>().enabled = true;
         Invoke("GameStart", 2f);
     }
     void Scene1_Show()
