@@ -61,8 +61,7 @@ public class FreeCashPanel : MonoBehaviour {
             currentDate = DateTime.Now;
             // Expects LastGameTime to exist whenever RewardTimer does; an empty string here would
             // make Convert.ToInt64 throw.
-            long temp = Convert.ToInt64(PlayerPrefs.GetString("LastGameTime"));
-            DateTime oldDate = DateTime.FromBinary(temp);
+            DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("LastGameTime")));
             Difference = currentDate.Subtract(oldDate);
             // Example: 1800 s were saved as remaining and 600 s have passed since then, so 1200 s
             // are left. A zero or negative result means the reward can be collected.

@@ -46,8 +46,7 @@ public class NotificationManager : MonoBehaviour {
 
             // NowDate holds DateTime.ToBinary as text; Start writes it before this runs, so the
             // parse has a value.
-            long temp = Convert.ToInt64(PlayerPrefs.GetString("NowDate"));
-            DateTime oldDate = DateTime.FromBinary(temp);
+            DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("NowDate")));
             
             print("oldDate: " + oldDate);
 
