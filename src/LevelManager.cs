@@ -33,23 +33,23 @@ public class LevelManager : MonoBehaviour {
 
 	private void ChangeSkyBox()
 	{
-		int selecetedSkyIndex = UIController.SelectedMissionMode;
+		int selectedSkyIndex = UIController.SelectedMissionMode;
 		
 		// Modes 1 to 3 map to index 0 to 2 of skyList and lightColorList. Any other mode keeps the
 		// scene's default sky and light.
-		switch(selecetedSkyIndex)
+		switch(selectedSkyIndex)
 		{
 			case 1:
-				mainCamSkybox.material = skyList[(selecetedSkyIndex-1)];
-				directionalLight.color = lightColorList[(selecetedSkyIndex-1)];
+				mainCamSkybox.material = skyList[(selectedSkyIndex-1)];
+				directionalLight.color = lightColorList[(selectedSkyIndex-1)];
 			break;
 			case 2:
-				mainCamSkybox.material = skyList[(selecetedSkyIndex-1)];
-				directionalLight.color = lightColorList[(selecetedSkyIndex-1)];
+				mainCamSkybox.material = skyList[(selectedSkyIndex-1)];
+				directionalLight.color = lightColorList[(selectedSkyIndex-1)];
 			break;
 			case 3:
-				mainCamSkybox.material = skyList[(selecetedSkyIndex-1)];
-				directionalLight.color = lightColorList[(selecetedSkyIndex-1)];
+				mainCamSkybox.material = skyList[(selectedSkyIndex-1)];
+				directionalLight.color = lightColorList[(selectedSkyIndex-1)];
 			break;
 			
 		}
@@ -68,21 +68,18 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	public void CarColorChange()
 	{
-		int colorindeg=PlayerPrefs.GetInt ("SelectedVehicleColor",0);
+		int colorIndex=PlayerPrefs.GetInt ("SelectedVehicleColor",0);
 		if (CarIndex == 0) 
 		{
-			Material has_1=CarColorList_1[colorindeg];
-			carColorGen=has_1;
+			carColorGen=CarColorList_1[colorIndex];
 		}
 		else if(CarIndex==1)
 		{
-			Material has_2=CarColorList_2[colorindeg];
-			carColorGen=has_2;
+			carColorGen=CarColorList_2[colorIndex];
 		}
 		else if(CarIndex==2)
 		{
-			Material has_3=CarColorList_3[colorindeg];
-			carColorGen=has_3;
+			carColorGen=CarColorList_3[colorIndex];
 		}
 	}
 

@@ -135,13 +135,13 @@ public class LevelManager_Native : MonoBehaviour {
     public void InAppPopUpOnGameOver(string BundleID)
     {
         popupgraphics.PopUp.SetActive(true);
-        foreach (GoogleProductTemplate _goo in AndroidInAppPurchaseManager.Client.Inventory.Products)
+        foreach (GoogleProductTemplate product in AndroidInAppPurchaseManager.Client.Inventory.Products)
         {
-            if (_goo.SKU == BundleID)
+            if (product.SKU == BundleID)
             {
-                popupgraphics.Title.text = _goo.Title;
-                popupgraphics.Price.text = _goo.LocalizedPrice.ToString();
-                popupgraphics.Description.text = _goo.Description;
+                popupgraphics.Title.text = product.Title;
+                popupgraphics.Price.text = product.LocalizedPrice.ToString();
+                popupgraphics.Description.text = product.Description;
             }
         }
         // Listeners are cleared first so repeated pop-ups do not stack handlers and buy more than
@@ -173,14 +173,14 @@ public class LevelManager_Native : MonoBehaviour {
                       // exclusive, so the +1 makes the roll 1..sum. E.g. coin 0.3, cash 0.5,
                       // notification 0.2 gives a roll of 1..10: 1-3 coin, 4-8 cash, 9-10
                       // notification.
-                      int ChanceofAccurance =  UnityEngine.Random.Range(1, (int)(LevelPopUpDeail[Level - 1].CoinProbability * 10
+                      int chanceOfOccurrence =  UnityEngine.Random.Range(1, (int)(LevelPopUpDeail[Level - 1].CoinProbability * 10
                                                                                 + LevelPopUpDeail[Level - 1].CashProbability*10
                                                                                 + LevelPopUpDeail[Level - 1].NotificationProbability*10
                                                                                 +1));
-                Debug.Log("ChanceofAccurance ="+ChanceofAccurance);
+                Debug.Log("chanceOfOccurrence ="+chanceOfOccurrence);
                 // When a bucket is chosen but its Show flag is off, the method returns without
                 // falling through to another offer.
-                if (ChanceofAccurance>=1&&ChanceofAccurance<= LevelPopUpDeail[Level - 1].CoinProbability * 10)
+                if (chanceOfOccurrence>=1&&chanceOfOccurrence<= LevelPopUpDeail[Level - 1].CoinProbability * 10)
                 {
                     Debug.Log(LevelPopUpDeail[Level - 1].Coin.BundleID);
                     if(LevelPopUpDeail[Level - 1].ShowCoinPopUp)
@@ -188,7 +188,7 @@ public class LevelManager_Native : MonoBehaviour {
                         InAppPopUpOnGameOver(LevelPopUpDeail[Level - 1].Coin.BundleID);
                     }
                     return;
-                }else if(ChanceofAccurance> LevelPopUpDeail[Level - 1].CoinProbability * 10 && ChanceofAccurance <= (LevelPopUpDeail[Level - 1].CoinProbability + LevelPopUpDeail[Level - 1].CashProbability) * 10)
+                }else if(chanceOfOccurrence> LevelPopUpDeail[Level - 1].CoinProbability * 10 && chanceOfOccurrence <= (LevelPopUpDeail[Level - 1].CoinProbability + LevelPopUpDeail[Level - 1].CashProbability) * 10)
                     {
                     Debug.Log(LevelPopUpDeail[Level - 1].Cash.BundleID);
                     if (LevelPopUpDeail[Level - 1].ShowCashPopUp)

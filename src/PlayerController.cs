@@ -18,7 +18,7 @@ public class PlayerController : MonoBehaviour {
 
 	bool isprogressbarstart;
 
-	ScreenFaderSB Sf;
+	ScreenFaderSB screenFader;
 	int followCounter;
 
 	bool isParkingStart = false;
@@ -42,7 +42,7 @@ public class PlayerController : MonoBehaviour {
 		followCounter = 0;
 		levelManager = FindObjectOfType<LevelManager>();
 		soundController = FindObjectOfType<SoundController>();
-		Sf = FindObjectOfType<ScreenFaderSB>();
+		screenFader = FindObjectOfType<ScreenFaderSB>();
 		// The arrow initially points at the first task's yellow ring. That child must exist under
 		// TaskList[0].
 		target = levelManager.currlevel.TaskList[0].transform.FindChild("YellowRing_Paint").gameObject;
